@@ -47,5 +47,20 @@ public class AchievementShow : MonoBehaviour
 		_this.transform.localPosition = v;
 	}
 	
+	// Shows one pair's text at a time for a few seconds, and hides the popup once none is left.
+	public virtual void Update()
+	{
+		_time -= Time.deltaTime;
+		if (_time > 0) return;
+		if (_queue.length < 2)
+		{
+			gameObject.SetActiveRecursively(false);
+			return;
+		}
+		_queue.Shift();
+		text.text = ((string)_queue.Shift()).Replace('_', ' ');
+		_time = 3.0f;
+	}
+	
 	public virtual void Main() {}
 }

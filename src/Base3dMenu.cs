@@ -17,7 +17,32 @@ public class Base3dMenu : MonoBehaviour
 		return !Input.GetMouseButtonDown(0) ? from : (Vector2)Input.mousePosition;
     }
 
+	public virtual void Awake() {}
+	public virtual void Start() {}
+	public virtual void Update() {}
+	public virtual void OnDestroy() {}
+
 	protected virtual IEnumerator ClickButton(GameObject btn)
+	{
+		return null;
+	}
+
+	protected virtual IEnumerator ClickButton(string name)
+	{
+		return null;
+	}
+
+	protected virtual IEnumerator ClickButton(string name, GameObject btn)
+	{
+		return null;
+	}
+
+	protected virtual IEnumerator _UseAeroBombCallBack(bool result)
+	{
+		return null;
+	}
+
+	public virtual IEnumerator WaitForDoubleClick(float time)
 	{
 		return null;
 	}

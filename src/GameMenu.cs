@@ -388,7 +388,44 @@ public class GameMenu : Base3dMenu
 	
 	protected override IEnumerator ClickButton(string name, GameObject btn)
 	{
-		yield break;
+		switch (name)
+		{
+			case "BUTTON_PAUSE":
+				yield return StartCoroutine(_SetMode(MENU_MODE.PAUSE));
+				break;
+			case "BUTTON_RESUME":
+				yield return StartCoroutine(_SetMode(MENU_MODE.RESTORE));
+				break;
+			case "BUTTON_CLOSE":
+				help.SetActiveRecursively(false);
+				yield return StartCoroutine(_SetMode(MENU_MODE.DEFAULT));
+				break;
+			case "BUTTON_ON":
+				yield return StartCoroutine(_SetMode(MENU_MODE.EXPLODE));
+				_level.ExplodeLevel();
+				break;
+			case "BUTTON_OFF":
+				yield return StartCoroutine(_SetMode(MENU_MODE.VIEW));
+				break;
+			case "BUTTON_MENU":
+				GoToMainMenu();
+				break;
+			case "BUTTON_RESTART":
+			case "BUTTON_NEXT":
+			case "BUTTON_SKIP":
+				yield return StartCoroutine(_SetMode(MENU_MODE.CLOSE_END));
+				if (name == "BUTTON_NEXT") _level.NextLevel();
+				else if (name == "BUTTON_SKIP") _level.SkipLevel();
+				else
+				{
+					_level.RetryLevel();
+					yield return StartCoroutine(_SetMode(MENU_MODE.DEFAULT));
+				}
+				break;
+			case "BUTTON_AEROBOMB":
+				yield return StartCoroutine(_UseAeroBombCallBack(PlayerProgressDemolition.IsAerobombAvailable()));
+				break;
+		}
 	}
 	
 	public static void Loading()
@@ -405,6 +442,54 @@ public class GameMenu : Base3dMenu
 		// Shows both loading panels before the scene switch.
 		Loading();
 		Application.LoadLevel("01_main");
+	}
+	
+	public void StartLoadLevel()
+	{
+		Loading();
+	}
+	
+	// The help panel shows one line per condition that applies: red, green, height, destroy all.
+	public void SetupConditions(bool red, int greenCount, bool height, bool destroyAll)
+	{
+		help.SetActiveRecursively(true);
+		bool[] conditions = { red, greenCount > 0, height, destroyAll };
+		for (int i = 0; i < conditions.Length; i++)
+			buttonHelp[i].gameObject.active = conditions[i];
+		_layer = 10;
+	}
+	
+	public void EndLoadLevel(Vector3 position)
+	{
+		Camera.main.transform.position = position;
+		loading[0].SetActiveRecursively(false);
+		loading[1].SetActiveRecursively(false);
+		if (!help.active) SetMode(MENU_MODE.DEFAULT);
+	}
+	
+	public void SetTarget(Transform target)
+	{
+		if (target) Camera.main.transform.LookAt(target);
+	}
+	
+	public void ClickButton(IN_GAME_BUTTON_ACTION action)
+	{
+		if (action == IN_GAME_BUTTON_ACTION.MAIN_MENU) GoToMainMenu();
+	}
+	
+	public void WinLevel(int score, int highScore, int starCount, bool isBombLeft, bool isAllGreen, int achievement)
+	{
+		scores[0].text = score.ToString();
+		scores[1].text = highScore.ToString();
+		LevelEnd(true, new int[] { score, highScore }, starCount + 1);
+		// The index counts from SilverSnowman in the order LevelGame checks the six.
+		if (achievement >= 0)
+			AchievementShow.Show(achievement, ((ACHIEVEMENT)((int)ACHIEVEMENT.SilverSnowman + achievement)).ToString());
+	}
+	
+	public void LoseLevel(bool isGreen, bool isRed, bool isHeight, bool isBomb, int highScore)
+	{
+		LevelEnd(false, new int[] { 0, highScore }, 0);
 	}
 	
 	private IEnumerator _SetMode(MENU_MODE mode)

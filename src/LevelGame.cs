@@ -6,7 +6,7 @@ using Boo.Lang;
 [System.Serializable]
 public class LevelGame : LevelBase
 {
-	public InGameMenu menu;
+	public GameMenu menu;
 	public AllLevels allLevels;
 
 	private static LevelGame _this;

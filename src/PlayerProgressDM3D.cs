@@ -446,6 +446,7 @@ public class PlayerProgressDM3D : MonoBehaviour
 
         // This also saves the one-in-a-row unlocks that EndLevel made just before this call.
         SaveAchievements();
+        OperationCallback(true);
     }
 
     public static int GetSkipCount()

@@ -1,0 +1,8 @@
+[System.Serializable]
+public class BombCountParameter
+{
+	public int greenCount;
+	public int redCount;
+	public int yellowCount;
+	public bool destroyAll;
+}

@@ -1,0 +1,15 @@
+[System.Serializable]
+public enum GAME_VERSION
+{
+	iPhonePaid,
+	iPadPaid,
+	iPhoneFree,
+	iPadFree,
+	AndroidMarket,
+	AndroidAmazonPaid,
+	AndroidAmazonFree,
+	AndroidGetJar,
+	MacOSPaid,
+	MacOSFree,
+	Windows,
+}

@@ -1,0 +1,15 @@
+[System.Serializable]
+public enum MENU_MODE
+{
+	DEFAULT,
+	SETUP,
+	VIEW,
+	PAUSE,
+	CLOSE_PAUSE,
+	RESTORE,
+	EXPLODE,
+	END,
+	END_LOOSE,
+	CLOSE_END,
+	CLOSE_END_LOOSE,
+}

@@ -22,7 +22,10 @@ public class MenuTests : GameTest
 	[Fact]
 	public void TheHelpPanelClosesByItsButtonOrEscape()
 	{
-		StartGame();
+		Application.LoadLevel(Scenes.GAME);
+		Wait(0.04f);
+		Assert.True(Find("loading_text").active);
+		Wait(0.5f);
 		Assert.True(Find("help").active);
 		Assert.Null(Find("loading_text"));
 		Assert.Null(Find("box_hor"));
@@ -114,6 +117,31 @@ public class MenuTests : GameTest
 		Assert.Equal("Next one", Find("achievement_text").GetComponent(typeof(TextMesh)).ToText());
 		Wait(3);
 		Assert.Null(Find("Achievement"));
+	}
+}
+
+public class SoundTests : GameTest
+{
+	[Fact]
+	public void SoundsPlayTheirClipAndGoWhenItEnds()
+	{
+		StartGame();
+		Send("click", "BUTTON_CLOSE");
+		GameObject box = Find("box_open");
+		Assert.Equal(0.1f, box.audio.clip.length, 3);
+		Assert.True(box.audio.isPlaying);
+		Wait(0.2f);
+		Assert.False(box);
+
+		AudioSource music = Find("music").audio;
+		Assert.Equal("Sounds/music_0", music.clip.name);
+		Assert.True(music.loop);
+		Wait(1);
+		Assert.True(music.isPlaying);
+		Send("click", "BUTTON_ON");
+		Wait(1);
+		Assert.Equal("Sounds/level_lose", music.clip.name);
+		Assert.False(music.loop);
 	}
 }
 

@@ -242,8 +242,6 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	/// <summary>Done at once: a scene loads while it is asked for.</summary>
+	public class AsyncOperation : YieldInstruction { }
 }

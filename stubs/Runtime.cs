@@ -7,7 +7,7 @@ using System.IO;
 namespace UnityEngine
 {
 	public enum KeyCode { None, Escape }
-	public enum ScreenOrientation { Portrait, LandscapeLeft }
+	public enum ScreenOrientation { LandscapeLeft }
 	public enum PrimitiveType { Cube }
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -38,10 +38,10 @@ public class LevelTests : GameTest
 		// A second start leaves only the new level's objects.
 		level.RetryLevel();
 		Wait(0.1f);
-		Assert.Equal(10, level.transform.children().Count());
+		Assert.Equal(10, level.transform.Cast<Transform>().Count());
 		level.NextLevel();
 		Wait(0.5f);
-		Assert.Equal(10, level.transform.children().Count());
+		Assert.Equal(10, level.transform.Cast<Transform>().Count());
 		Assert.Equal(4, BeamClass.allBeams.Count);
 		Assert.Equal(2, All<ZoneClass>().Length);
 	}
@@ -102,9 +102,4 @@ public class LevelTests : GameTest
 		Assert.Equal("(1.50, 2.00, 3.00)", level.cameraStartPosition.ToString());
 		Assert.Empty(BeamClass.allBeams);
 	}
-}
-
-static class TransformExtensions
-{
-	public static System.Collections.Generic.IEnumerable<Transform> children(this Transform t) { return t.Cast<Transform>(); }
 }

@@ -164,8 +164,7 @@ public static class Scenes
 		}
 		menu.rule_hor = Panel("rule_hor", menu.delay_hor.transform, 9, "game_rule");
 		menu.rule_ver = Panel("rule_ver", menu.delay_ver.transform, 9, "game_rule");
-		menu.aerobombButton = Button("BUTTON_AEROBOMB", t, -0.3f, -0.5f);
-		menu.aerobombButton.layer = 8;
+		menu.aerobombButton = Button("BUTTON_AEROBOMB", menu.boxUp_hor.transform, -0.3f, -0.5f);
 
 		menu.pause = Panel("pause", t, 10, "menu_game_1");
 		Button("BUTTON_RESUME", menu.pause.transform, 0, 0.2f);

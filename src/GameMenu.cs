@@ -413,6 +413,7 @@ public class GameMenu : Base3dMenu
 			case "BUTTON_RESTART":
 			case "BUTTON_NEXT":
 			case "BUTTON_SKIP":
+				if (name == "BUTTON_SKIP" && PlayerProgressDM3D.GetSkipCount() == 0) break;
 				yield return StartCoroutine(_SetMode(MENU_MODE.CLOSE_END));
 				if (name == "BUTTON_NEXT") _level.NextLevel();
 				else if (name == "BUTTON_SKIP") _level.SkipLevel();

@@ -52,7 +52,7 @@ public class BombTests : GameTest
 	{
 		DM3D_Purchase.MarkBoughtForTest(PlayerProgressDemolition.AEROBOMB);
 		LevelGame level = PlayGame();
-		level.menu.aerobombButton.active = true;
+		Assert.NotNull(Find("BUTTON_AEROBOMB"));
 		Send("click", "BUTTON_AEROBOMB");
 		Wait(3.1f);
 		Assert.Empty(BeamClass.allBeams);
@@ -130,6 +130,25 @@ public class BombTests : GameTest
 		Assert.Equal(0, PlayerProgressDM3D.GetSkipCount());
 		level.SkipLevel();
 		Assert.Equal(3, PlayerProgressDM3D.GetCurrentLevel());
+	}
+
+	[Fact]
+	public void ARefusedSkipLeavesTheLosePanelUpForARetry()
+	{
+		LevelGame level = StartGame();
+		for (int i = 0; i < 3; i++) level.SkipLevel();
+		Send("click", "BUTTON_CLOSE");
+		Wait(1);
+		Send("click", "BUTTON_ON");
+		Wait(5);
+		Send("click", "BUTTON_SKIP");
+		Wait(1);
+		Assert.True(Find("endLoose").active);
+		Assert.Equal(3, PlayerProgressDM3D.GetCurrentLevel());
+		Send("click", "BUTTON_RESTART");
+		Wait(1.5f);
+		Assert.Null(Find("endLoose"));
+		Assert.True(Find("box_hor").active);
 	}
 
 	static string End(LevelGame level, string text, params int[] zones)

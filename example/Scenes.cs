@@ -19,6 +19,7 @@ public static class Scenes
 	public static void Register()
 	{
 		Application.dataPath = DataPath();
+		Application.streamingAssetsPath = Path.Combine(Application.dataPath, "StreamingAssets");
 		Engine.scenes[SPLASH] = BuildSplash;
 		Engine.scenes[GAME] = BuildGame;
 	}

@@ -41,16 +41,18 @@ public class AndroidLoader : MonoBehaviour
 		Texture t = _splashTextures[2]; 	// for save
 		_splashTextures = new Texture[4];
 		
-		WWW www = new WWW("file://" + Application.dataPath + "/StreamingAssets/00.png");
+		// On Android the streaming assets sit inside the packed archive and the path is already a URL.
+		string path = Application.streamingAssetsPath.Contains("://") ? Application.streamingAssetsPath : "file://" + Application.streamingAssetsPath;
+		WWW www = new WWW(path + "/00.png");
 		yield return www;
 		// A failed load leaves the slot null, and SetNextTexture skips null slots.
 		if (www.error == null) _splashTextures[0] = www.texture; else Debug.Log(www.error);
 		
-		www = new WWW("file://" + Application.dataPath + "/StreamingAssets/01.png");
+		www = new WWW(path + "/01.png");
 		yield return www;
 		if (www.error == null) _splashTextures[1] = www.texture; else Debug.Log(www.error);
 		
-		www = new WWW("file://" + Application.dataPath + "/StreamingAssets/02.png");
+		www = new WWW(path + "/02.png");
 		yield return www;
 		if (www.error == null) _splashTextures[2] = www.texture; else Debug.Log(www.error);		
 		

@@ -136,7 +136,7 @@ public class LevelGame : LevelBase
         // random.
         string[] id = CONST.environmentID[PlayerProgressDM3D.GetCurrentLocation() * CONST.LEVEL_COUNT + PlayerProgressDM3D.GetCurrentLevel()].Split(',');
 		
-		yield return StartCoroutine(LoadEnvironment(id[(int)(UnityEngine.Random.value * id.Length)]));
+		yield return StartCoroutine(LoadEnvironment(id[UnityEngine.Random.Range(0, id.Length)]));
 
 		menu.SetupConditions(ZoneClass.GetActivatedCount().redCount > 0, requiredGreenZoneCount, heightParameter > 0, bombCountParameter.destroyAll);
 		menu.EndLoadLevel(cameraStartPosition);
@@ -163,7 +163,7 @@ public class LevelGame : LevelBase
         BeamClass.PreCutAll();
 
         // Overall level index 9 always uses aeroBomb[1], so the array needs at least two entries.
-        if (PlayerProgressDM3D.GetCurrentLocation() * CONST.LEVEL_COUNT + PlayerProgressDM3D.GetCurrentLevel() != 9) _aeroBomb = (SuperBomb)Instantiate(aeroBomb[(int)(UnityEngine.Random.value * aeroBomb.Length)]);
+        if (PlayerProgressDM3D.GetCurrentLocation() * CONST.LEVEL_COUNT + PlayerProgressDM3D.GetCurrentLevel() != 9) _aeroBomb = (SuperBomb)Instantiate(aeroBomb[UnityEngine.Random.Range(0, aeroBomb.Length)]);
         else _aeroBomb = (SuperBomb)Instantiate(aeroBomb[1]);
         _aeroBomb._Clear = Clear;
         

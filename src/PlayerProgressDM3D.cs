@@ -388,7 +388,7 @@ public class PlayerProgressDM3D : MonoBehaviour
             UnlockAchievement(ACHIEVEMENT.Novice);
         if (allLevels >= 6)
             UnlockAchievement(ACHIEVEMENT.Amateur);
-        if (levels[0] >= 15)
+        if (allLevels >= 15)
             UnlockAchievement(ACHIEVEMENT.Medalist);
         if (allLevels >= 25)
             UnlockAchievement(ACHIEVEMENT.Honorable);

@@ -162,5 +162,6 @@ namespace UnityEngine
 	{
 		private static readonly System.Random _random = new System.Random();
 		public static float value { get { return (float)_random.NextDouble(); } }
+		public static int Range(int min, int max) { return _random.Next(min, max); }
 	}
 }

@@ -45,6 +45,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string dataPath = "";
+		public static string streamingAssetsPath = "";
 		public static string loadedLevelName = "";
 		// The stand-in has no signed build to check.
 		public static bool genuineCheckAvailable { get { return false; } }

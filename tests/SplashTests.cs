@@ -7,13 +7,16 @@ public class SplashTests : GameTest
 	[Fact]
 	public void SplashFadesEachImageSkipsAMissingOneAndLoadsTheGame()
 	{
-		// 01.png is missing from this copy of the data folder.
+		// 01.png is missing from this copy of the data folder. The streaming assets sit apart
+		// and are named by a URL, as inside an Android archive.
 		string data = Directory.CreateTempSubdirectory().FullName;
-		Directory.CreateDirectory(Path.Combine(data, "StreamingAssets"));
+		Directory.CreateDirectory(Path.Combine(data, "assets"));
 		Directory.CreateDirectory(Path.Combine(data, "Levels"));
-		foreach (string file in new[] { "StreamingAssets/00.png", "StreamingAssets/02.png", "Levels/level.txt" })
-			File.Copy(Path.Combine(Application.dataPath, file), Path.Combine(data, file));
+		foreach (string file in new[] { "00.png", "02.png" })
+			File.Copy(Path.Combine(Application.streamingAssetsPath, file), Path.Combine(data, "assets", file));
+		File.Copy(Path.Combine(Application.dataPath, "Levels/level.txt"), Path.Combine(data, "Levels/level.txt"));
 		Application.dataPath = data;
+		Application.streamingAssetsPath = "file://" + Path.Combine(data, "assets");
 		Application.LoadLevel(Scenes.SPLASH);
 		GUITexture splash = Find("splash").guiTexture;
 

@@ -163,11 +163,11 @@ public class GameMenu : Base3dMenu
 			float planeWidth = camera.aspect;
 			if(planeWidth > 1)
 				planeWidth = 1/planeWidth;
-			const float hh = 0.36215582f;
-			// hh is half of 41.5 degrees in radians, so in portrait the narrower side keeps the
-			// 41.5 degree span that landscape uses; 57.29578 converts radians to degrees. Example:
-			// 16:9 gives planeWidth 0.5625 and a field of view of about 67.9 degrees.
-			camera.fieldOfView = (2.0f*Mathf.Atan(Mathf.Tan(hh)/(planeWidth)))*57.29578f;
+			const float halfFieldOfView = 0.36215582f;
+			// halfFieldOfView is half of 41.5 degrees in radians, so in portrait the narrower side
+			// keeps the 41.5 degree span that landscape uses. Example: 16:9 gives planeWidth 0.5625
+			// and a field of view of about 67.9 degrees.
+			camera.fieldOfView = 2.0f*Mathf.Atan(Mathf.Tan(halfFieldOfView)/planeWidth)*Mathf.Rad2Deg;
 		}
 		
 		SetDelayVisibility();
@@ -190,12 +190,12 @@ public class GameMenu : Base3dMenu
 	
 	public override void Awake()
 	{
-		const int hy = 7;
+		const int ruleAnim = 7;
 		_canCameraUpdate = true;
 		_gameMenu = this;
 		_level = FindObjectOfType(typeof(LevelGame)) as LevelGame;
-		PlayAnim(_gameMenu.rule_hor.animation, hy, 0);
-		PlayAnim(_gameMenu.rule_ver.animation, hy, 0);
+		PlayAnim(_gameMenu.rule_hor.animation, ruleAnim, 0);
+		PlayAnim(_gameMenu.rule_ver.animation, ruleAnim, 0);
 		float planeWidth = camera.aspect;
 		if(planeWidth > 1)
 			planeWidth = 1/planeWidth;
@@ -331,7 +331,7 @@ public class GameMenu : Base3dMenu
 	
 	private IEnumerator PressEnd(float newTime)
 	{
-		const int m = 7;
+		const int ruleAnim = 7;
 		float nearestTime = Mathf.Round(newTime);
 		// Sets the speed so the rule clip slides to the nearest whole second within the 0.1 s
 		// wait. Example: 2.3 rounds to 2, giving speed -3.
@@ -343,8 +343,8 @@ public class GameMenu : Base3dMenu
 		// Snaps to the exact rounded time once the wait ends, so drift from the variable speed is
 		// removed.
 		_gameMenu.rule_hor.animation[AnimName[6]].time = _gameMenu.rule_ver.animation[AnimName[6]].time = nearestTime;
-		PlayAnim(_gameMenu.rule_hor.animation, m, 0);
-		PlayAnim(_gameMenu.rule_ver.animation, m, 0);
+		PlayAnim(_gameMenu.rule_hor.animation, ruleAnim, 0);
+		PlayAnim(_gameMenu.rule_ver.animation, ruleAnim, 0);
 		_startPos = 0;
 	}
 	
@@ -485,7 +485,7 @@ public class GameMenu : Base3dMenu
 		LevelEnd(true, new int[] { score, highScore }, starCount + 1);
 		// The index counts from SilverSnowman in the order LevelGame checks the six.
 		if (achievement >= 0)
-			AchievementShow.Show(achievement, ((ACHIEVEMENT)((int)ACHIEVEMENT.SilverSnowman + achievement)).ToString());
+			AchievementShow.Show(achievement, (ACHIEVEMENT.SilverSnowman + achievement).ToString());
 	}
 	
 	public void LoseLevel(bool isGreen, bool isRed, bool isHeight, bool isBomb, int highScore)

@@ -20,7 +20,7 @@ public class LevelGame : LevelBase
 	private static bool _isAeroBomb;
 
 	private BeamClass currentBeam;
-	private BOMB_TYPE lastBombType = ((BOMB_TYPE)(-1));
+	private BOMB_TYPE lastBombType = (BOMB_TYPE)(-1);
 
 	public BombClass[] bombPrefabs;
 	public SuperBomb[] aeroBomb;
@@ -53,7 +53,7 @@ public class LevelGame : LevelBase
     
     public PhysicMaterial[] beamPhysicMaterials;
 
-	private int isLevelEndCorrection = 0;
+	private int levelEndCorrection = 0;
 	private float _levelTime = 0.0f;
 
     private void CleanAll()
@@ -256,9 +256,9 @@ public class LevelGame : LevelBase
         bool greenZoneIsComlete = zones.greenActivatedCount >= requiredGreenZoneCount;
         bool redZoneIsComlete = zones.redActivatedCount <= 0;
         // The height condition applies only when heightParameter is above 0.
-        bool heightIsComlete = !(heightParameter > 0) ? true : HeightPlaneClass.GetValue() <= heightParameter;
+        bool heightIsComlete = !(heightParameter > 0) || HeightPlaneClass.GetValue() <= heightParameter;
         // With destroyAll set, the bomb budget minus the bombs in allBombs must be exactly zero.
-        bool bombIsComlete = !bombCountParameter.destroyAll ? true : bombCountParameter.destroyAll ? bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - bombCountSummary[0] - bombCountSummary[1] - bombCountSummary[2] == 0 : false;
+        bool bombIsComlete = !bombCountParameter.destroyAll || bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - bombCountSummary[0] - bombCountSummary[1] - bombCountSummary[2] == 0;
 
         // An air strike always counts as a win, whatever the zone, height and bomb conditions say.
         if (_isAeroBomb || !(isFail || !heightIsComlete || !greenZoneIsComlete || !redZoneIsComlete || !bombIsComlete))
@@ -288,8 +288,8 @@ public class LevelGame : LevelBase
                 // Default thresholds apply when starPoints entries are not positive. Example:
                 // requiredGreenZoneCount 2 and greenCount 3 give one star at 2000, three stars at
                 // 4000 and two stars at the midpoint, 3000.
-                int pointOneStar = requiredGreenZoneCount * 1000;
-                int pointThreeStar = (zones.greenCount + 1) * 1000;
+                int pointOneStar = requiredGreenZoneCount * CONST.ZONE_POINTS;
+                int pointThreeStar = (zones.greenCount + 1) * CONST.ZONE_POINTS;
                 // Height bonus is the fraction of the limit left below it. Example: height 2 and a
                 // measured 0.5 give 0.75 of HEIGHT_POINTS. The sum is truncated to int.
                 score = (int)(zones.greenActivatedCount * CONST.ZONE_POINTS + (bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - bombCountSummary[0] - bombCountSummary[1] - bombCountSummary[2]) * CONST.BOMB_POINTS + Mathf.Max(height - HeightPlaneClass.GetValue(), 0) / height * CONST.HEIGHT_POINTS);
@@ -321,8 +321,8 @@ public class LevelGame : LevelBase
 
             // Stars go to the menu zero-based. The flags say whether budget is left and whether
             // every green zone fired; this is false when the level has no green zones.
-            menu.WinLevel((int)score, PlayerProgressDM3D.GetHighScore(), (int)starCount - 1,
-                            bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - bombCountSummary[0] - bombCountSummary[1] - bombCountSummary[2] > 0, zones.greenCount > 0 ? zones.greenActivatedCount == zones.greenCount : false,
+            menu.WinLevel(score, PlayerProgressDM3D.GetHighScore(), (int)starCount - 1,
+                            bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - bombCountSummary[0] - bombCountSummary[1] - bombCountSummary[2] > 0, zones.greenCount > 0 && zones.greenActivatedCount == zones.greenCount,
 							preStar);
 
             SoundMusic.PlayLevelEnd(true);
@@ -374,12 +374,11 @@ public class LevelGame : LevelBase
 		go.transform.position = @params.position;
 		go.transform.localScale = @params.dimentions;
 
-		float v = @params.angle;
 		Quaternion rot = go.transform.localRotation;
 		Vector3 ang = rot.eulerAngles;
 
 		// Only yaw is replaced; the prefab's x and z rotation stay.
-		ang.y = v;
+		ang.y = @params.angle;
 		rot.eulerAngles = ang;
 		go.transform.localRotation = rot;
 
@@ -398,11 +397,10 @@ public class LevelGame : LevelBase
 
 		(zone.collider as BoxCollider).size = @params.dimentions;
 
-		float v = @params.angle;
 		Quaternion rot = zone.transform.localRotation;
 		Vector3 ang = rot.eulerAngles;
 
-		ang.y = v;
+		ang.y = @params.angle;
 		rot.eulerAngles = ang;
 		zone.transform.localRotation = rot;
 
@@ -421,10 +419,9 @@ public class LevelGame : LevelBase
         go.transform.localScale = new Vector3(@params.width, @params.width, @params.width);
         go.transform.position = @params.position;
 
-        Vector3 v = @params.rotation;
-        Quaternion rot  = go.transform.rotation;
+        Quaternion rot = go.transform.rotation;
 
-        rot.eulerAngles = v;
+        rot.eulerAngles = @params.rotation;
         go.transform.rotation = rot;
 
         return go;
@@ -450,8 +447,8 @@ public class LevelGame : LevelBase
 		_isAeroBomb = false;
         // Beams stay frozen until an explosion unfreezes them.
         BeamClass.FreezeAll();
-        lastBombType = ((BOMB_TYPE)(-1));
-        isLevelEndCorrection = 0;
+        lastBombType = (BOMB_TYPE)(-1);
+        levelEndCorrection = 0;
 
 		//Start music
 		SoundMusic.PlayLocationMusic(PlayerProgressDM3D.GetCurrentLocation());
@@ -470,13 +467,10 @@ public class LevelGame : LevelBase
         go.transform.position = @params.position;
         go.transform.localScale = @params.dimentions;
 
-        Vector3 v = @params.angle;
         Quaternion rot = go.transform.localRotation;
-        Vector3 ang = rot.eulerAngles;
 
         // All three angles are replaced, unlike zones, which keep the prefab's x and z.
-        ang = v;
-        rot.eulerAngles = ang;
+        rot.eulerAngles = @params.angle;
         go.transform.localRotation = rot;
 
         return go;
@@ -484,26 +478,26 @@ public class LevelGame : LevelBase
 
 	public static Material GetMaterial(int value)
 	{
-		Material f_mat = _this.beamMaterials[value];
+		Material material = _this.beamMaterials[value];
 		int location = PlayerProgressDM3D.GetCurrentLocation();
 		
 		// Location 1 and 2 use their own sets, others use the default, so all three arrays must
 		// index alike.
-		if(location == 1)       f_mat = _this.beamDMaterials[value];
-        else if (location == 2) f_mat = _this.beamHMaterials[value];
+		if(location == 1)       material = _this.beamDMaterials[value];
+        else if (location == 2) material = _this.beamHMaterials[value];
 
-        return f_mat;
+        return material;
 	}
 	
 	public static Material GetTransparentMaterial(int value)
 	{
-		Material f_mat = _this.beamTransparentMaterials[value];
+		Material material = _this.beamTransparentMaterials[value];
 		int location = PlayerProgressDM3D.GetCurrentLocation();
 		
-		if(location == 1)       f_mat = _this.beamDTransparentMaterials[value];
-        else if (location == 2) f_mat = _this.beamHTransparentMaterials[value];
+		if(location == 1)       material = _this.beamDTransparentMaterials[value];
+        else if (location == 2) material = _this.beamHTransparentMaterials[value];
 
-        return f_mat;
+        return material;
 	}
 
 	public static PhysicMaterial GetPhysicMaterial(int value)
@@ -516,8 +510,7 @@ public class LevelGame : LevelBase
 		// Ends only when no bomb is unexploded and all beams sleep, and only once this has been
 		// seen more than 5 times, so the first 5 calls return false. The counter is never reduced
 		// here when beams wake again; only CreateObjects sets it back to 0.
-		bool res = BombClass.IsUnexplodedBombs() ? false : BeamClass.IsAllSleeping() ? ++isLevelEndCorrection > 5 : false;
-		return res;
+		return !BombClass.IsUnexplodedBombs() && BeamClass.IsAllSleeping() && ++levelEndCorrection > 5;
 	}
 
 	public override void Update ()
@@ -534,7 +527,7 @@ public class LevelGame : LevelBase
 		{
 			// An air strike ends only when its timer runs out. A normal explosion also ends early
 			// once IsLevelEnd reports the scene has settled.
-			if (_levelTime < 0 || (IsLevelEnd() && !(_isAeroBomb))) EndLevel();
+			if (_levelTime < 0 || (IsLevelEnd() && !_isAeroBomb)) EndLevel();
 		}
 	}
 

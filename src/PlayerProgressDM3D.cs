@@ -82,7 +82,7 @@ public class PlayerProgressDM3D : MonoBehaviour
         // -1 means not yet read. The stored value, or 0, is loaded on first use and cached after
         // that.
         if (_this._currentLocation < 0)
-            _this._currentLocation = (int)AM_Code.GetInt(_PREFIX + "current_location", 0);
+            _this._currentLocation = AM_Code.GetInt(_PREFIX + "current_location", 0);
         return _this._currentLocation;
     }
 
@@ -101,7 +101,7 @@ public class PlayerProgressDM3D : MonoBehaviour
     {
         AddPlayerProgressDM3D();
         if (_this._currentLevel < 0)
-            _this._currentLevel = (int)AM_Code.GetInt(_PREFIX + "current_level", 0);
+            _this._currentLevel = AM_Code.GetInt(_PREFIX + "current_level", 0);
         return _this._currentLevel;
     }
 
@@ -144,15 +144,13 @@ public class PlayerProgressDM3D : MonoBehaviour
     {
         Debug.Log("Init");
 
-        levelStatistics = (LevelStatistic[,])System.Array.CreateInstance(
-            typeof(LevelStatistic), new int[] { CONST.LOCATION_COUNT, CONST.LEVEL_COUNT });
+        levelStatistics = new LevelStatistic[CONST.LOCATION_COUNT, CONST.LEVEL_COUNT];
 
         // Each level has its own string key, "level_statistic_<location>_<level>". A missing key
         // gives an empty string for LevelStatistic to parse.
         for (byte location = 0; location < CONST.LOCATION_COUNT; location++)
             for (byte level = 0; level < CONST.LEVEL_COUNT; level++)
-                levelStatistics.SetValue(new LevelStatistic(AM_Code.GetString(_PREFIX + "level_statistic_" + location + "_" + level, string.Empty)),
-                    location, level);
+                levelStatistics[location, level] = new LevelStatistic(AM_Code.GetString(_PREFIX + "level_statistic_" + location + "_" + level, string.Empty));
 
         LoadAchievements();
 
@@ -240,21 +238,18 @@ public class PlayerProgressDM3D : MonoBehaviour
     public static int GetHighScore()
     {
         AddPlayerProgressDM3D();
-        return ((LevelStatistic)(_this.levelStatistics.GetValue(
-            GetCurrentLocation(), GetCurrentLevel()))).points;
+        return _this.levelStatistics[GetCurrentLocation(), GetCurrentLevel()].points;
     }
 
     public static void EndLevel(LevelStatistic levelStatistic)
     {
         AddPlayerProgressDM3D();
         // The merged result is saved right after Update, whether or not it set a new high score.
-        if (((LevelStatistic)(_this.levelStatistics.GetValue(
-            GetCurrentLocation(), GetCurrentLevel()))).Update(levelStatistic))
+        if (_this.levelStatistics[GetCurrentLocation(), GetCurrentLevel()].Update(levelStatistic))
             _this.NewHighScore(GetCurrentLocation());
         AM_Code.SetString(_PREFIX + "level_statistic_" +
             GetCurrentLocation() + "_" + GetCurrentLevel(),
-            ((LevelStatistic)(_this.levelStatistics.GetValue(
-            GetCurrentLocation(), GetCurrentLevel()))).ToString());
+            _this.levelStatistics[GetCurrentLocation(), GetCurrentLevel()].ToString());
 
         oneTry[GetCurrentLocation() * CONST.LEVEL_COUNT + GetCurrentLevel()] = 1;
 
@@ -278,13 +273,11 @@ public class PlayerProgressDM3D : MonoBehaviour
     /// </summary>
     public static void LoseLevel(int redActivatedCount)
     {
-        ((LevelStatistic)_this.levelStatistics.GetValue(GetCurrentLocation(), GetCurrentLevel())).zoneCount[1] =
-            Mathf.Max(((LevelStatistic)_this.levelStatistics.GetValue(
-             GetCurrentLocation(), GetCurrentLevel())).zoneCount[1], redActivatedCount);
+        _this.levelStatistics[GetCurrentLocation(), GetCurrentLevel()].zoneCount[1] =
+            Mathf.Max(_this.levelStatistics[GetCurrentLocation(), GetCurrentLevel()].zoneCount[1], redActivatedCount);
         AM_Code.SetString(_PREFIX + "level_statistic_" +
             GetCurrentLocation() + "_" + GetCurrentLevel(),
-            ((LevelStatistic)(_this.levelStatistics.GetValue(
-            GetCurrentLocation(), GetCurrentLevel()))).ToString());
+            _this.levelStatistics[GetCurrentLocation(), GetCurrentLevel()].ToString());
 
         // Any loss clears every mark, so the counts checked in EndLevel only cover unbroken runs
         // of wins.
@@ -296,7 +289,7 @@ public class PlayerProgressDM3D : MonoBehaviour
         int locationPoints = 0;
         for (byte level = 0; level < CONST.LEVEL_COUNT; level++)
         {
-            LevelStatistic levelStatistic = (LevelStatistic)levelStatistics.GetValue(location, level);
+            LevelStatistic levelStatistic = levelStatistics[location, level];
             locationPoints += levelStatistic.points;
         }
     }
@@ -368,7 +361,7 @@ public class PlayerProgressDM3D : MonoBehaviour
                 // in finishLevels.
                 if (stars[level] >= 3) levels[location]++;
                 if (stars[level] >= 1) finishLevels[location]++;
-                LevelStatistic ls2 = (LevelStatistic)_this.levelStatistics.GetValue(location, level);
+                LevelStatistic ls2 = _this.levelStatistics[location, level];
                 beamCount[0] += ls2.beamCount[0];
                 beamCount[1] += ls2.beamCount[1];
                 bombCount[0] += ls2.bombCount[0];
@@ -419,7 +412,7 @@ public class PlayerProgressDM3D : MonoBehaviour
             UnlockAchievement(ACHIEVEMENT.Spark);
         if (bombCount[1] >= 45)
             UnlockAchievement(ACHIEVEMENT.Flame);
-        if (bombCount[2] >= 2 * 2)
+        if (bombCount[2] >= 4)
             UnlockAchievement(ACHIEVEMENT.Twinkle);
         if (zoneCount[0] >= 20)
             UnlockAchievement(ACHIEVEMENT.Smile);
@@ -429,7 +422,7 @@ public class PlayerProgressDM3D : MonoBehaviour
             UnlockAchievement(ACHIEVEMENT.Delight);
         if (zoneCount[1] >= 20)
             UnlockAchievement(ACHIEVEMENT.Persistent);
-        if (zoneCount[2] >= 4 * 1)
+        if (zoneCount[2] >= 4)
             UnlockAchievement(ACHIEVEMENT.HighPressure);
         // These use only the level just finished. A win with no bombs unlocks the achievement for
         // location 1 or 2.
@@ -456,7 +449,7 @@ public class PlayerProgressDM3D : MonoBehaviour
         int level = GetCurrentLevel();
         // -1 means skipping does not apply: the level already has a star result, or it is the last
         // level, which has nothing after it to skip to.
-        if (((LevelStatistic)(_this.levelStatistics.GetValue(location, level))).starCount > 0
+        if (_this.levelStatistics[location, level].starCount > 0
             || level == CONST.LEVEL_COUNT - 1)
             return -1;
 
@@ -465,9 +458,9 @@ public class PlayerProgressDM3D : MonoBehaviour
         // Reaching MAX_SKIP_COUNT skips, or any LOCKED level before the current one, means no skip
         // is left. Example: two skipped levels earlier gives 3 - 2 = 1.
         for (byte i = 0; i < level; i++)
-            if (((LevelStatistic)(_this.levelStatistics.GetValue(location, i))).starCount == STAR_COUNT.SKIP
+            if (_this.levelStatistics[location, i].starCount == STAR_COUNT.SKIP
                 && ++skipCount == MAX_SKIP_COUNT ||
-                ((LevelStatistic)(_this.levelStatistics.GetValue(location, i))).starCount == STAR_COUNT.LOCKED)
+                _this.levelStatistics[location, i].starCount == STAR_COUNT.LOCKED)
                 return 0; // Locked
 
         return MAX_SKIP_COUNT - skipCount;
@@ -511,7 +504,7 @@ public class PlayerProgressDM3D : MonoBehaviour
         int skipCount = 0;
         for (byte level = 0; level < CONST.LEVEL_COUNT; level++)
         {
-            LevelStatistic ls = (LevelStatistic)_this.levelStatistics.GetValue(location, level);
+            LevelStatistic ls = _this.levelStatistics[location, level];
             STAR_COUNT starCount = ls.starCount;
             switch (starCount)
             {
@@ -582,7 +575,7 @@ public class PlayerProgressDM3D : MonoBehaviour
                 _currentAchievement++;
     }
 
-    void OperationCallback(bool succes)
+    void OperationCallback(bool success)
     {
         // Moves a negative index up by one, so a scan starts from 0 only once the index reaches 0.
         if (_currentAchievement < 0) _currentAchievement++;

@@ -40,10 +40,9 @@ public class AchievementShow : MonoBehaviour
 		_this.gameObject.SetActiveRecursively(true);
 		_this.renderer.enabled = true;
 
-		float f = 0.12f;
 		Vector3 v = _this.transform.localPosition;
 
-		v.y = f;
+		v.y = 0.12f;
 		_this.transform.localPosition = v;
 	}
 	

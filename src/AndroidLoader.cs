@@ -38,7 +38,7 @@ public class AndroidLoader : MonoBehaviour
 		
 		// This needs at least three inspector textures. Slot 2 is kept because the array is
 		// replaced, and it becomes the last image, the one shown with the logo.
-		Texture t = _splashTextures[2]; 	// for save
+		Texture lastTexture = _splashTextures[2];
 		_splashTextures = new Texture[4];
 		
 		// On Android the streaming assets sit inside the packed archive and the path is already a URL.
@@ -58,7 +58,7 @@ public class AndroidLoader : MonoBehaviour
 		
 		_canShow = true;
 
-		_splashTextures[3] = t;
+		_splashTextures[3] = lastTexture;
 		Start_();
 	}
 	
@@ -72,13 +72,9 @@ public class AndroidLoader : MonoBehaviour
 		// The logo inset scales against a 1024-wide layout, so a 2048-wide resolution doubles it.
 		float factor = 1.0f * lastResolution.width / 1024.0f;
 		
-		float logoWidth = logo.guiTexture.pixelInset.width * factor;
 		Rect logoInset = logo.guiTexture.pixelInset;
-		logoInset.width = logoWidth;
-		logo.guiTexture.pixelInset = logoInset;
-		float logoHeight = logo.guiTexture.pixelInset.height * factor;
-		logoInset = logo.guiTexture.pixelInset;
-		logoInset.height = logoHeight;
+		logoInset.width *= factor;
+		logoInset.height *= factor;
 		logo.guiTexture.pixelInset = logoInset;
 		
 		SetNextTexture();

@@ -12,9 +12,8 @@ public class Base3dMenu : MonoBehaviour
 
 	protected virtual Vector2 IsClick()
 	{
-		Vector2 from = Vector2.zero;
 		// No click gives Vector2.zero, so a click at the exact origin reads as none.
-		return !Input.GetMouseButtonDown(0) ? from : (Vector2)Input.mousePosition;
+		return !Input.GetMouseButtonDown(0) ? Vector2.zero : (Vector2)Input.mousePosition;
     }
 
 	public virtual void Awake() {}
@@ -91,7 +90,7 @@ public class Base3dMenu : MonoBehaviour
 		
 		foreach(Transform tm in gameObject.transform)
 		{
-			SetLayerRecursively((tm as Transform).gameObject, layer);
+			SetLayerRecursively(tm.gameObject, layer);
         }
     }
 

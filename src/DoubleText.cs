@@ -20,11 +20,9 @@ public class DoubleText : MonoBehaviour
 	{
         _time += Time.deltaTime;
 		// Alpha follows |cos t|, fading from 1 to 0 and back every π seconds.
-		float f = Mathf.Abs(Mathf.Cos(_time));
-
 		Color color = renderer.material.color;
 		
-        color.a = f;
+        color.a = Mathf.Abs(Mathf.Cos(_time));
         renderer.material.color = color;
     }
 

@@ -6,10 +6,9 @@ public class LookAtRotate : MonoBehaviour {
 	public void Start() {
 		// Requires the parent to carry a BoxCollider; the box size is local to the parent, so half
 		// its height drops this to the bottom face.
-		Vector3 size = ((transform.parent.collider as BoxCollider)).size;
-		float yOff = size.y * -0.5f;
+		Vector3 size = (transform.parent.collider as BoxCollider).size;
 		var lp = transform.localPosition;
-		lp.y = yOff;
+		lp.y = size.y * -0.5f;
 		transform.localPosition = lp;
 		size.y = 0f;
 		// Footprint diagonal scaled down, e.g. a 4x3 base gives 5 * 0.3 = 1.5.
